@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[System.Serializable]
+public class LayerEventSetting
+{
+    public int layerID;
+
+    /// <summary>
+    /// Any negative layerID is reported as -1.
+    /// </summary>
+    public int GetLayerID()
+    {
+        int Result = layerID;
+
+        if (Result < 0)
+            return -1;
+
+        return Result;
+    }
+}
