@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class DungeonPlayerController : MonoBehaviour
+public class DungeonPlayerController : Mover
 {
     // Start is called before the first frame update
     void Start()

@@ -1,9 +1,30 @@
 using UnityEngine;
+using AlmeDex;
 
 public class SceneDialogEventHandler : MonoBehaviour
 {
     [SerializeField] private GameObject doorObject;     
     [SerializeField] private Animator npcAnimator;     
+    private bool isSubscribed = false;
+
+    void Update()
+    {
+        // Retried every frame until the DialogueManager exists, as NPCAlmeDexBridge does.
+        if (!isSubscribed && DialogueManager.Instance != null)
+        {
+            DialogueManager.Instance.DialogueEvent.AddListener(HandleDialogueEvent);
+            isSubscribed = true;
+        }
+    }
+
+    void OnDisable()
+    {
+        if (isSubscribed && DialogueManager.Instance != null)
+        {
+            DialogueManager.Instance.DialogueEvent.RemoveListener(HandleDialogueEvent);
+        }
+        isSubscribed = false;
+    }
 
     /// <summary>
     /// Event names are compared exactly, case included. Any other name only logs a warning.

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base class of the game's reusable assets.
+/// </summary>
+public class ScriptableAsset : ScriptableObject
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "Variables/String")]
+public class StringVariable : ScriptableObject
+{
+    public string Value;
+}
