@@ -175,10 +175,15 @@ public class GameJobs : GameTest
     }
 
     [Fact]
-    public void NpcStopsToTalk_AndWalksOnAtEndOrWhenCanvasCloses()
+    public void NpcStopsToTalkWhenClose_AndWalksOnAtEndOrWhenCanvasCloses()
     {
         Play("Village", "Player");
         var npc = Find("NPC").transform;
+        Place("Player", -20, -20);
+        DialogueManager.Instance.StartDialogue(Program.NpcDialogue);
+        Vector3 before = npc.position;
+        Host.Run(250);
+        Assert.NotEqual(before, npc.position);
         for (int end = 0; end < 2; end++)
         {
             Host.Run(80);
