@@ -49,7 +49,7 @@ namespace UnityEngine.StandIn
         public static void AddScene(string name, Action build) => buildList.Add((name, build));
         internal static string NameOf(int index) => index >= 0 && index < buildList.Count ? buildList[index].name : null;
 
-        public static IEnumerable<GameObject> AllObjects() => loadedScenes.SelectMany(s => s.objects).Concat(kept.objects);
+        internal static IEnumerable<GameObject> AllObjects() => loadedScenes.SelectMany(s => s.objects).Concat(kept.objects);
         public static IEnumerable<T> Components<T>() => AllObjects().SelectMany(g => g.components).Where(c => !c.destroyed).OfType<T>();
         public static IEnumerable<(string scene, IEnumerable<GameObject> objects)> Scenes()
             => loadedScenes.Concat(new[] { kept }).Where(s => s.objects.Count > 0).Select(s => (s.name, (IEnumerable<GameObject>)s.objects));
@@ -74,8 +74,6 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>Makes a scene now: the objects made by build go into it, then each active one wakes.</summary>
-        public static Scene Build(string name, Action build) => new Scene(Build(name, -1, build));
-
         static SceneData Build(string name, int index, Action build)
         {
             var scene = new SceneData { name = name, buildIndex = index };
