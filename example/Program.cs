@@ -77,7 +77,7 @@ public static class Program
             foreach (GameObject go in objects.Where(g => g.activeInHierarchy))
             {
                 string extra = go.GetComponent<CanvasGroup>() is CanvasGroup g ? " alpha " + g.alpha : "";
-                if (go.GetComponent<SpriteRenderer>() is SpriteRenderer r && r.color.ToString() != Color.white.ToString()) extra += " " + r.color;
+                if (go.GetComponent<SpriteRenderer>() is SpriteRenderer r && !r.color.Equals(Color.white)) extra += " " + r.color;
                 if (go.GetComponent<Inventory>()?.GetItem(Gold, out _) is InventoryItem gold) extra += " Gold " + gold.Amount;
                 Console.WriteLine("  " + go.name + " " + go.transform.position + extra);
             }

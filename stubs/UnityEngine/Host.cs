@@ -100,7 +100,7 @@ namespace UnityEngine.StandIn
                 if (mode == LoadSceneMode.Single) foreach (var s in loadedScenes.ToList()) Unload(s);
                 var scene = Build(name, index, buildList[index].build);
                 Guard(() => SceneManager.loadedHandlers?.Invoke(new Scene(scene), mode));
-                op.Done();
+                Guard(op.Done);
             });
             return op;
         }
