@@ -68,7 +68,7 @@ public class GoToEndDialogue : MonoBehaviour
             else if (globalV.Biggest(5)) {
                 if (sceneToLoad == 0)
                 {
-                    GameObject collection = GameObject.Find("CollectionHealth");
+                    GameObject collection = System.Array.Find(FindObjectsOfType<Transform>(true), t => t.name == "CollectionHealth")?.gameObject;
                     if (collection != null)
                     {
                         collection.SetActive(true);
@@ -108,8 +108,8 @@ public class GoToEndDialogue : MonoBehaviour
         }
 
         // Subscribing after LoadScene still catches the event, because a non-async load completes
-        // on the next frame. Index 7 must match the check in OnSceneLoaded.
-        SceneManager.LoadScene(7, LoadSceneMode.Additive); 
+        // on the next frame.
+        SceneManager.LoadScene(sceneToLoad, LoadSceneMode.Additive); 
         isLoaded = true;
 
         SceneManager.sceneLoaded += OnSceneLoaded; 
@@ -120,7 +120,7 @@ public class GoToEndDialogue : MonoBehaviour
     {
         // Makes the overlay the active scene so new objects go into it, then unsubscribes so later
         // loads are ignored.
-        if (scene.buildIndex == 7)
+        if (scene.buildIndex == sceneToLoad)
         {
             SceneManager.SetActiveScene(scene);
             SceneManager.sceneLoaded -= OnSceneLoaded; // Отписаться от события

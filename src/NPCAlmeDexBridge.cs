@@ -66,6 +66,7 @@ public class NPCAlmeDexBridge : MonoBehaviour
             DialogueManager.Instance.StartDialogueEvent.RemoveListener(HandleDialogueStart);
             DialogueManager.Instance.EndDialogueEvent.RemoveListener(HandleDialogueEnd);
         }
+        isSubscribed = false;
     }
 
     /// <summary>

@@ -194,7 +194,7 @@ public class NPCWaypointPatrol : MonoBehaviour
             Debug.Log("Speed stop - try Avoid");
             stuckTimer += Time.fixedDeltaTime;
 
-            if (stuckTimer <= stuckCheckTime)
+            if (stuckTimer >= stuckCheckTime)
             {
                 TryAvoidObstacle();
                 stuckTimer = 0f;
@@ -305,8 +305,9 @@ public class NPCWaypointPatrol : MonoBehaviour
 
 
         // maxAvoidanceDuration - 3.2 is 0.3 s. StopAvoidance does not reset avoidanceTimer, so
-        // once any avoidance lasted past 0.3 s this facing block keeps running.
-        if (avoidanceTimer > maxAvoidanceDuration - 3.2f)
+        // once any avoidance lasted past 0.3 s this facing block keeps running when there is an
+        // Animator.
+        if (animator != null && avoidanceTimer > maxAvoidanceDuration - 3.2f)
         {
             float checkX2 = isAvoiding ? (rb.position + avoidanceDirection).x : waypoints[currentPointIndex].position.x;
             float checkY2 = isAvoiding ? (rb.position + avoidanceDirection).y : waypoints[currentPointIndex].position.y;
@@ -400,13 +401,15 @@ public class NPCWaypointPatrol : MonoBehaviour
 
     /// <summary>
     /// Stopping the wait coroutine keeps it from advancing the waypoint mid-talk. EndDialogue
-    /// clears isWaiting and moves on, so a talk skips the rest of a wait.
+    /// clears isWaiting and moves on after a wait, so a talk skips the rest of a wait; a talk on
+    /// the way keeps the waypoint being walked to.
     /// </summary>
     public void StartDialogue()
     {
         Debug.Log("Dialogue start");
         isTalking = true;
         isMoving = false;
+        UpdateAnimation(false);
         StopAvoidance();
         rb.velocity = Vector2.zero;
         if (waitCoroutine != null) StopCoroutine(waitCoroutine);
@@ -416,9 +419,8 @@ public class NPCWaypointPatrol : MonoBehaviour
     {
         Debug.Log("Dialogue end");
         isTalking = false;
+        if (isWaiting) StartNextMove();
         isWaiting = false;
-        
-        StartNextMove();
     }
 
     #endregion

@@ -9,6 +9,11 @@ public class RacerRoad : MonoBehaviour
         list.Add(this);
     }
 
+    public void OnDisable()
+    {
+        list.Remove(this);
+    }
+
     // Update is called once per frame
     void Update()
     {

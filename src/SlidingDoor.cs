@@ -5,7 +5,7 @@ public class SlidingDoor : MonoBehaviour
     [SerializeField] private Animator doorAnimator;
     private bool isOpen;
 
-    private void OnStart()
+    private void Start()
     {
         doorAnimator.SetTrigger("Close");
     }

@@ -118,6 +118,8 @@ public class GameJobs : GameTest
             Host.Frame();
             path.Add(npc.position);
         }
+        int blocked = path.FindIndex(p => p.x < 6.61f);
+        Assert.Equal(path[blocked], path[blocked + 20]);
         int arrived = path.FindIndex(p => Vector2.Distance(p, new Vector2(4, 3)) < 0.2f);
         Assert.InRange(arrived, 1, 400);
         Assert.Contains(path.GetRange(0, arrived), p => p.x > 5.5f && p.x < 6.5f && p.y > 3.9f);
@@ -179,6 +181,10 @@ public class GameJobs : GameTest
     {
         Play("Village", "Player");
         var npc = Find("NPC").transform;
+        Place("Player", 8, 1);
+        DialogueManager.Instance.StartDialogue(Program.NpcDialogue);
+        Assert.False(Get<Animator>("NPC").GetBool("isMoving"));
+        for (int i = 0; i < 3; i++) Press(KeyCode.Space);
         Place("Player", -20, -20);
         DialogueManager.Instance.StartDialogue(Program.NpcDialogue);
         Vector3 before = npc.position;
@@ -207,6 +213,20 @@ public class GameJobs : GameTest
         Assert.Null(Find("Main Camera"));
         Host.Run(10, KeyCode.W);
         Assert.Equal(2f, Find("Player").transform.position.y);
+
+        var well = Get<GoToEndDialogue>("Well");
+        well.UnloadOverlayScene();
+        Host.Frame();
+        Host.Set(well, "sceneToLoad", 2);
+        DialogueManager.Instance.StartDialogue(Program.WellDialogue);
+        Press(KeyCode.Space);
+        Press(KeyCode.Space);
+        Assert.Equal("Lights", SceneManager.GetActiveScene().name);
+        Assert.False(Loaded("Overlay"));
+        well.UnloadOverlayScene();
+        Host.Frame();
+        Assert.False(Loaded("Lights"));
+        Assert.NotNull(Find("Main Camera"));
     }
 
     [Fact]
@@ -220,11 +240,14 @@ public class GameJobs : GameTest
 
         Resources.Load<GlobalValueManager>("GlobalValue").Set("taskId", "6");
         Host.Set(Get<GoToEndDialogue>("Well"), "sceneToLoad", 0);
+        var health = new GameObject("CollectionHealth");
+        health.SetActive(false);
         Place("Player", -4, 2);
         DialogueManager.Instance.StartDialogue(Program.WellDialogue);
         Press(KeyCode.Space);
         Press(KeyCode.Space);
         Assert.Equal(1, Count("Bigest value 5"));
+        Assert.True(health.activeSelf);
         Assert.False(Loaded("Overlay"));
     }
 

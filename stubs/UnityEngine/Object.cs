@@ -32,6 +32,8 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Component =>
+            Host.Components<T>().Where(c => includeInactive || c.gameObject.activeInHierarchy).ToArray();
         public static void DontDestroyOnLoad(Object target) => Host.Keep((target as Component)?.gameObject ?? target as GameObject);
     }
 
