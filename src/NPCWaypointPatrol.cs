@@ -41,8 +41,8 @@ public class NPCWaypointPatrol : MonoBehaviour
     
     private bool isAvoiding = false;
     private Vector2 avoidanceDirection;
-    private Vector2 right15Direction = new Vector2(0, 0);
-    private Vector2 left15Direction = new Vector2(0, 0);
+    private Vector2 rightProbeDirection = new Vector2(0, 0);
+    private Vector2 leftProbeDirection = new Vector2(0, 0);
     private Vector2 lastPosition = new Vector2(0, 0);
     private float stuckTimer = 0f;
     private float avoidanceTimer = 0f;
@@ -223,8 +223,8 @@ public class NPCWaypointPatrol : MonoBehaviour
     void TryAvoidObstacle()
     {
         Vector2 targetDirection = ((Vector2)waypoints[currentPointIndex].position - rb.position).normalized;
-        Vector2 leftAvoidDirection = new Vector2(targetDirection.y, -targetDirection.x);
-        Vector2 rightAvoidDirection = new Vector2(-targetDirection.y, targetDirection.x);
+        Vector2 rightAvoidDirection = new Vector2(targetDirection.y, -targetDirection.x);
+        Vector2 leftAvoidDirection = new Vector2(-targetDirection.y, targetDirection.x);
 
         // Probe rays are 60 degrees either side of the target direction. The sidestep is
         // perpendicular to the target, on the same side as the first clear ray.
@@ -233,22 +233,22 @@ public class NPCWaypointPatrol : MonoBehaviour
         float sin = Mathf.Sin(angleRad);
 
          // Вращаем targetDirection вправо на 60 градусов
-        right15Direction = new Vector2(
+        rightProbeDirection = new Vector2(
             targetDirection.x * cos + targetDirection.y * sin,
             -targetDirection.x * sin + targetDirection.y * cos
         ).normalized;
 
         // Вращаем targetDirection влево на 60 градусов
-        left15Direction = new Vector2(
+        leftProbeDirection = new Vector2(
             targetDirection.x * cos - targetDirection.y * sin,
             targetDirection.x * sin + targetDirection.y * cos
         ).normalized;
 
-        RaycastHit2D rightHit = Physics2D.Raycast(rb.position, right15Direction, AvoidanceRayDistance, obstacleLayers);
+        RaycastHit2D rightHit = Physics2D.Raycast(rb.position, rightProbeDirection, AvoidanceRayDistance, obstacleLayers);
         
         if (rightHit.collider == null)
         {
-            StartAvoidance(leftAvoidDirection);
+            StartAvoidance(rightAvoidDirection);
             isBack = false;
             Debug.Log("NPC обходит объект справа");
         }
@@ -256,10 +256,10 @@ public class NPCWaypointPatrol : MonoBehaviour
         {
 
         
-            RaycastHit2D leftHit = Physics2D.Raycast(rb.position, left15Direction, AvoidanceRayDistance, obstacleLayers);
+            RaycastHit2D leftHit = Physics2D.Raycast(rb.position, leftProbeDirection, AvoidanceRayDistance, obstacleLayers);
             if (leftHit.collider == null)
             {
-                StartAvoidance(rightAvoidDirection);
+                StartAvoidance(leftAvoidDirection);
                 isBack = false;
                 Debug.Log("NPC обходит объект слева");
             }
@@ -270,7 +270,7 @@ public class NPCWaypointPatrol : MonoBehaviour
                 // At a dead end, Random.Range(0, 1) > 0.3 backs away from the waypoint about 70%
                 // of the time. Otherwise the NPC sidesteps perpendicular.
                 if (UnityEngine.Random.Range(0f, 1f) > 0.3f) StartAvoidance(-targetDirection*0.5f);
-                else StartAvoidance(leftAvoidDirection);
+                else StartAvoidance(rightAvoidDirection);
             }
         }
     }
