@@ -117,7 +117,7 @@ public class NPCWaypointPatrol : MonoBehaviour
     {
         Transform targetTransform = waypoints[currentPointIndex];
         Vector2 currentPosition = rb.position;
-        Vector2 targetPosition = (Vector2)targetTransform.position;
+        Vector2 targetPosition = targetTransform.position;
 
         Vector2 newPosition = new Vector2(1, 1);
 
@@ -309,16 +309,14 @@ public class NPCWaypointPatrol : MonoBehaviour
         // Animator.
         if (animator != null && avoidanceTimer > maxAvoidanceDuration - 3.2f)
         {
-            float checkX2 = isAvoiding ? (rb.position + avoidanceDirection).x : waypoints[currentPointIndex].position.x;
-            float checkY2 = isAvoiding ? (rb.position + avoidanceDirection).y : waypoints[currentPointIndex].position.y;
+            float checkY = isAvoiding ? (rb.position + avoidanceDirection).y : waypoints[currentPointIndex].position.y;
 
             
-            float gap = Math.Abs(checkY2 - transform.position.y);
+            float gap = Math.Abs(checkY - transform.position.y);
 
-            if (checkX2 == transform.position.x)
+            if (checkX == transform.position.x)
             {
                 Debug.Log("NPC upper");
-                float checkY = isAvoiding ? (rb.position + avoidanceDirection).y : waypoints[currentPointIndex].position.y;
                 
                 if (isMoving)
                 {
@@ -335,7 +333,7 @@ public class NPCWaypointPatrol : MonoBehaviour
                     animator.SetInteger("Vertical", 1);
                 }
             }
-            else if (Math.Abs(checkX2 - transform.position.x) < gap * 0.9)
+            else if (Math.Abs(checkX - transform.position.x) < gap * 0.9)
             {
                 Debug.Log("NPC upper 2");
 
@@ -345,11 +343,11 @@ public class NPCWaypointPatrol : MonoBehaviour
                 }
                 isMoving = false;
 
-                if (checkY2 > transform.position.y)
+                if (checkY > transform.position.y)
                 {
                     animator.SetInteger("Vertical", 2);
                 }
-                else if (checkY2 < transform.position.y)
+                else if (checkY < transform.position.y)
                 {
                     animator.SetInteger("Vertical", 1);
                 }
