@@ -10,11 +10,9 @@ public class LayerEventSetting
     /// </summary>
     public int GetLayerID()
     {
-        int Result = layerID;
-
-        if (Result < 0)
+        if (layerID < 0)
             return -1;
 
-        return Result;
+        return layerID;
     }
 }
