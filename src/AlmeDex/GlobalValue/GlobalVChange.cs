@@ -26,10 +26,10 @@ namespace AlmeDex.GlobalValue {
             if (GlovalValueName != null && GlovalValueName.Length > 0)
             {
                 Debug.Log("Bigest value " + value + "  name=" + GlovalValueName);
-                SoapInteger souapValue = SoapInteger.Parse(manager.Get(GlovalValueName));
+                SoapInteger soapValue = SoapInteger.Parse(manager.Get(GlovalValueName));
                 // Value is a decimal, so a stored number outside the int range throws
                 // OverflowException on this cast.
-                if ((int)souapValue.Value > value)
+                if ((int)soapValue.Value > value)
                     return true;
                 else
                     return false;
