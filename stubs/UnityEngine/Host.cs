@@ -249,7 +249,7 @@ namespace UnityEngine.StandIn
         public static void Frame()
         {
             frame++;
-            Time.time = Time.realtimeSinceStartup = frame * 0.02f;
+            Time.time = Time.realtimeSinceStartup = frame * Time.deltaTime;
             var ops = pending.ToList();
             pending.Clear();
             foreach (var op in ops) op();
